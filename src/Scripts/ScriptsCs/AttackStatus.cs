@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class AttackStatus : StatusBase
+{
+    public AttackStatus(AiPlayerController AiPlayerController)
+    {
+        ID = (int)AiPlayerController.AI玩家状态.普通攻击;
+
+        aiPlayerController = AiPlayerController;
+    }
+
+    public override void Enter()
+    {
+        aiPlayerController.cFire = null;
+        aiPlayerController.cFire = aiPlayerController.StartCoroutine(aiPlayerController.aiPlayerMove.Fire_cor2_test(aiPlayerController.transform));    //Ai攻击
+
+    }
+
+    public override void Stay()
+    {
+    }
+
+    public override void Exit()
+    {
+        if (aiPlayerController.cFire != null)
+        {
+            aiPlayerController.StopCoroutine(aiPlayerController.cFire);
+        }
+    }
+
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class KillInfoType
+{
+    public string deadName;
+    public int num;
+    public bool isShowed;
+}
