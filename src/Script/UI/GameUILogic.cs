@@ -334,7 +334,7 @@ public class GameUILogic : MonoSingleton<GameUILogic>
             playerSelf_Killed = MonoSingleton<GameData>.Instance.playerKillTimesDic[playerSelf_Name].Count;
         }
         int slice = GameObject.Find("PlayerRoot").GetComponent<PlayerAni>().bodyClipCount_Current;
-        MonoSingleton<GameOverUILogic>.Instance.OnCancelRebornBtnClick(MonoSingleton<GameData>.Instance.currentPlayerRank, slice, MonoSingleton<GameData>.Instance.aiPlayerCount, string.Empty, 2);
+        MonoSingleton<GameOverUILogic>.Instance.OnCancelRebornBtnClick(MonoSingleton<GameData>.Instance.currentPlayerRank, slice, playerSelf_Killed, string.Empty, 2);
         MonoSingleton<GameData>.Instance.isGameOver = true;
     }
 

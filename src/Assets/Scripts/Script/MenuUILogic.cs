@@ -388,7 +388,7 @@ public class MenuUILogic : MonoSingleton<MenuUILogic>
     {
         foreach (KeyValuePair<int, UnlockRoleType> item in MonoSingleton<DataPass>.Instance.RoleUnlockList)
         {
-            if (!item.Value.isUnlock && item.Value.unlockType == UnlockType.video)
+            if (!item.Value.isUnlock && item.Value.unlockType == RoleUnlockType.视频解锁)
             {
                 videoUnlockRoleDic.Add(item.Key, item.Value.currentProgress);
             }

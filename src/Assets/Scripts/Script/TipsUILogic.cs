@@ -113,13 +113,13 @@ public class TipsUILogic : MonoSingleton<TipsUILogic>
     /// <summary>
     /// 过渡Mask 从黑渐变显示 
     /// </summary>
-    public void ShowMaskOneShot(float time1, float time2, UnityAction callback)
+    public void ShowMaskOneShot(float time1, float time2, UnityAction onFadeComplete)
     {
         view.maskRoot.gameObject.SetActive(true);
         view.maskRoot.alpha = 0;
         view.maskRoot.DOFade(1, time1).OnComplete(() =>
         {
-            callback();
+            onFadeComplete();
             view.maskRoot.DOFade(0, time2).OnComplete(() => { view.maskRoot.gameObject.SetActive(false); });
         });
     }

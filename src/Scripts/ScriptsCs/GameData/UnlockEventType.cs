@@ -1,0 +1,5 @@
+public enum UnlockEventType
+{
+    video = 0,
+    money = 1,
+}

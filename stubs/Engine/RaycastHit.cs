@@ -1,0 +1,14 @@
+// Stand-in for UnityEngine.RaycastHit.
+namespace UnityEngine
+{
+    public struct RaycastHit
+    {
+        public Collider collider;
+        public float distance;
+
+        public Transform transform
+        {
+            get { return collider == null ? null : collider.transform; }
+        }
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for UnityEngine.Screen (size set by the host).
+namespace UnityEngine
+{
+    public static class Screen
+    {
+        public static int width { get; internal set; } = 1080;
+
+        public static int height { get; internal set; } = 1920;
+
+        internal static void Clear()
+        {
+            width = 1080;
+            height = 1920;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.CanvasGroup.
+namespace UnityEngine
+{
+    public class CanvasGroup : Behaviour
+    {
+        public float alpha = 1f;
+    }
+}

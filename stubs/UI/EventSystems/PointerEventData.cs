@@ -1,0 +1,14 @@
+// Stand-in for UnityEngine.EventSystems.PointerEventData: the pointer's screen position and its move since the last event.
+namespace UnityEngine.EventSystems
+{
+    public class PointerEventData
+    {
+        public PointerEventData(EventSystem eventSystem)
+        {
+        }
+
+        public Vector2 position { get; set; }
+
+        public Vector2 delta { get; set; }
+    }
+}
