@@ -57,7 +57,7 @@ namespace DG.Tweening
                 catch (Exception e)
                 {
                     Kill(tween);
-                    Debug.LogError("DOTween: an error inside a tween was taken care of > " + e);
+                    World.Report(e);
                 }
             }
         }

@@ -66,7 +66,12 @@ namespace UnityEngine
             {
                 go = ((Component)target).gameObject;
             }
-            go.transform.root.gameObject.dontDestroyOnLoad = true;
+            if (go.transform.parent != null)
+            {
+                Debug.Log("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+                return;
+            }
+            go.dontDestroyOnLoad = true;
         }
 
         public static T Instantiate<T>(T original) where T : Object

@@ -366,6 +366,10 @@ namespace UnityEngine
             touching = now;
             foreach (Collider[] pair in entered)
             {
+                if (!pair[0].enabled || !pair[1].enabled)
+                {
+                    continue;
+                }
                 SendTrigger(pair[0].gameObject, pair[1]);
                 SendTrigger(pair[1].gameObject, pair[0]);
             }
