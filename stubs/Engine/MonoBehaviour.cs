@@ -29,10 +29,5 @@ namespace UnityEngine
                 routine.stopped = true;
             }
         }
-
-        public void StopAllCoroutines()
-        {
-            World.StopCoroutines(this);
-        }
     }
 }

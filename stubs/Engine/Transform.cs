@@ -80,12 +80,6 @@ namespace UnityEngine
             set { rotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return localRotation.eulerAngles; }
-            set { localRotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 lossyScale
         {
             get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
