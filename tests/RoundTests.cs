@@ -184,6 +184,57 @@ public class RoundTests
     }
 
     [Fact]
+    public void KillsWhileABannerShowsAreShownInTurnEachWithItsOwnNames()
+    {
+        Session.StartMenu();
+        Session.Play();
+        Transform[] rivals = Arena(4);
+        string[] names = rivals.Select(r => r.GetComponent<PlayerAni>().playerName.text).ToArray();
+        Vector3[] apart = { new Vector3(-200f, 5.4f, -400f), new Vector3(300f, 5.4f, -350f), new Vector3(150f, 5.4f, 200f), new Vector3(-200f, 5.4f, 300f) };
+        Action spread = () =>
+        {
+            for (int i = 0; i < rivals.Length; i++)
+            {
+                rivals[i].position = apart[i];
+            }
+        };
+        spread();
+        foreach (Transform rival in new[] { rivals[0], rivals[1], rivals[3] })
+        {
+            while (rival.GetComponent<PlayerAni>().bodyClipCount_Current > 1)
+            {
+                Cut(rival);
+                spread();
+            }
+        }
+        AiPlayerController ai = rivals[2].GetComponent<AiPlayerController>();
+        ThrowAt(rivals[0], rivals[1]);
+        Session.Until(() => rivals[1].GetComponent<PlayerTrigger>().isCurrentPlayerDead, 1f);
+
+        ai.aiPlayerMove.isAxeFly = true;
+        ai.StartCoroutine(ai.Attack(rivals[3].position));
+        Session.Until(() =>
+        {
+            rivals[3].position = rivals[2].position + ai.aiPlayerMove.transform.forward * 40f;
+            return rivals[3].GetComponent<PlayerTrigger>().isCurrentPlayerDead;
+        }, 1f);
+
+        Text killer = View.killInfoItem.Find("KillerName").GetComponent<Text>();
+        Text dead = View.killInfoItem.Find("DeadName").GetComponent<Text>();
+        List<string> shown = new List<string>();
+        Host.RunUntil(() =>
+        {
+            if (shown.Count == 0 || shown[shown.Count - 1] != killer.text + ">" + dead.text)
+            {
+                shown.Add(killer.text + ">" + dead.text);
+            }
+            return shown.Count == 3;
+        }, 4f);
+        Assert.Equal(new[] { "Player>" + names[0], "Player>" + names[1], names[2] + ">" + names[3] }, shown);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void TouchingALandedSliceAddsItAndShowsYourRulerAndHp()
     {
         Session.StartMenu();
@@ -396,14 +447,17 @@ public class RoundTests
         MonoSingleton<ControllerEvent>.Instance.OnPointerUp(Pointer(Vector2.zero));
     }
 
-    private static void ThrowAt(Transform rival)
+    private static void ThrowAt(params Transform[] rivals)
     {
         PlayerMove move = Move(Self);
         Session.Until(() => !move.isAxeFly, 3f);
         MonoSingleton<ControllerEvent>.Instance.OnPointerUp(Pointer(Vector2.zero));
         Session.Until(() =>
         {
-            rival.position = Self.position + move.transform.forward * 40f;
+            foreach (Transform rival in rivals)
+            {
+                rival.position = Self.position + move.transform.forward * 40f;
+            }
             return move.weapon.gameObject.activeSelf;
         }, 1f);
     }

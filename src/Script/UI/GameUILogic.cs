@@ -96,7 +96,7 @@ public class GameUILogic : MonoSingleton<GameUILogic>
                     {
                         killInfoType.isShowed = true;
                         TryToShowKillInfo(kv.Key, killInfoType);
-                        break;
+                        return;
                     }
                 }
                 
@@ -222,7 +222,7 @@ public class GameUILogic : MonoSingleton<GameUILogic>
                         {
                             killInfoType.isShowed = true;
                             TryToShowKillInfo(kv.Key, killInfoType);
-                            break;
+                            return;
                         }
                     }
                 }
