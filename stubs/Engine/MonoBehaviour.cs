@@ -24,7 +24,7 @@ namespace UnityEngine
 
         public void StopCoroutine(Coroutine routine)
         {
-            if (routine != null)
+            if (routine != null && routine.owner == this)
             {
                 routine.stopped = true;
             }

@@ -34,7 +34,9 @@ public static class GameUi
         view.hpGroup = Make.Slots(t, "hpGroup", 10);
         view.weaponCount = Make.Text(t, "weaponCount");
 
-        view.killInfoItem = Make.Group(t, "killInfoItem", true).transform;
+        CanvasGroup killInfo = Make.Group(t, "killInfoItem", true);
+        killInfo.alpha = 0;
+        view.killInfoItem = killInfo.transform;
         Make.Text(view.killInfoItem, "KillerName");
         Make.Text(view.killInfoItem, "DeadName");
         Make.Image(view.killInfoItem, "killerIcon");
@@ -54,6 +56,7 @@ public static class GameUi
 
         view.timerNumItem = Make.Numbers(t, "timerNumItem", 2).transform;
         view.redFrame = Make.Group(t, "redFrame", true);
+        view.redFrame.alpha = 0;
         view.gameStartImage = Make.Image(t, "gameStartImage", false);
 
         view.guideGroup = Make.Group(t, "guideGroup", true).transform;
@@ -84,7 +87,6 @@ public static class GameUi
         view.timerImage = Make.Image(view.rebornPage, "timerImage");
 
         view.overPage = Make.Ui(t, "overPage", false).transform;
-        view.closeBtn_overPage = Make.Button(view.overPage, "closeBtn_overPage");
         view.titleImage = Make.Image(view.overPage, "titleImage");
 
         view.pointUpPage = Make.Ui(view.overPage, "pointUpPage").transform;
@@ -93,6 +95,7 @@ public static class GameUi
         view.currentLevelTextImage = Make.Image(view.pointUpPage, "currentLevelTextImage");
 
         view.levelUpPage = Make.Ui(view.overPage, "levelUpPage", false).transform;
+        view.closeBtn_overPage = Make.Button(view.levelUpPage, "closeBtn_overPage");
         view.icon_levelUpPage = Make.Image(view.levelUpPage, "icon_levelUpPage");
         view.levelUpTextImage = Make.Image(view.levelUpPage, "levelUpTextImage");
         view.unlockText1 = Make.Text(view.levelUpPage, "unlockText1");
