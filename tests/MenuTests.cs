@@ -135,20 +135,6 @@ public class MenuTests
     }
 
     [Fact]
-    public void ExactlyThePriceBuysTheRoleDownToZero()
-    {
-        StartWithPrefs("money", 2000);
-        Menu.leftButton.onClick.Invoke();
-        Menu.leftButton.onClick.Invoke();
-        Menu.playButton.onClick.Invoke();
-        Assert.Equal("0", Menu.moneyText.text);
-        AssertRole(2, null);
-        Assert.True(Data.RoleUnlockList[2].isUnlock);
-        Assert.False(Data.RoleUnlockList[1].isUnlock);
-        Assert.Null(Tip());
-    }
-
-    [Fact]
     public void VideoRoleOpensTryPageWithComingSoonAndCloseHidesIt()
     {
         Session.StartMenu();

@@ -8,26 +8,6 @@ namespace UnityEngine
         public bool enabled
         {
             get { return enabledSelf; }
-            set
-            {
-                if (enabledSelf == value)
-                {
-                    return;
-                }
-                enabledSelf = value;
-                MonoBehaviour mono = this as MonoBehaviour;
-                if ((object)mono != null && gameObject.activeInHierarchy && World.building == 0)
-                {
-                    if (value)
-                    {
-                        World.Enable(mono);
-                    }
-                    else
-                    {
-                        World.Disable(mono);
-                    }
-                }
-            }
         }
     }
 }

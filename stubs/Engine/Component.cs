@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Component.
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -27,11 +25,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return gameObject.GetComponent(type);
         }
     }
 }

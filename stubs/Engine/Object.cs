@@ -31,26 +31,6 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public static implicit operator bool(Object o)
-        {
-            return o != null;
-        }
-
-        public override bool Equals(object other)
-        {
-            return ReferenceEquals(this, other);
-        }
-
-        public override int GetHashCode()
-        {
-            return base.GetHashCode();
-        }
-
-        public override string ToString()
-        {
-            return name;
-        }
-
         public static void Destroy(Object obj)
         {
             if (obj != null)

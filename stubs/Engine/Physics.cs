@@ -47,7 +47,6 @@ namespace UnityEngine
                 {
                     nearest = enter;
                     hitInfo.collider = collider;
-                    hitInfo.distance = enter;
                 }
             }
             return hitInfo.collider != null;

@@ -4,7 +4,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public float distance;
 
         public Transform transform
         {

@@ -16,12 +16,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentTransform; }
-            set { SetParent(value); }
-        }
-
-        public Transform root
-        {
-            get { return parentTransform == null ? this : parentTransform.root; }
         }
 
         public int childCount
@@ -93,11 +87,6 @@ namespace UnityEngine
         public Vector3 up
         {
             get { return rotation * Vector3.up; }
-        }
-
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
         }
 
         public Vector3 TransformPoint(Vector3 point)

@@ -28,8 +28,6 @@ public class SDKRoot : MonoBehaviour
 
     public bool iconAdShown { get; private set; }
 
-    public int loadRequests { get; private set; }
-
     public void UmengStartLevel(string level)
     {
         Debug.Log("SDK: level start " + level);
@@ -80,13 +78,11 @@ public class SDKRoot : MonoBehaviour
 
     public void LoadArpuRewardVideo()
     {
-        loadRequests++;
         Debug.Log("SDK: arpu reward video load requested");
     }
 
     public void LoadArpuFullVideo()
     {
-        loadRequests++;
         Debug.Log("SDK: arpu full video load requested");
     }
 

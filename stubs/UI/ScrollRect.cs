@@ -3,15 +3,11 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class ScrollRect : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
+    public class ScrollRect : MonoBehaviour, IDragHandler, IEndDragHandler
     {
         public RectTransform content;
 
         protected virtual void Start()
-        {
-        }
-
-        public virtual void OnBeginDrag(PointerEventData eventData)
         {
         }
 

@@ -5,12 +5,9 @@ namespace UnityEngine
     {
         public static int width { get; internal set; } = 1080;
 
-        public static int height { get; internal set; } = 1920;
-
         internal static void Clear()
         {
             width = 1080;
-            height = 1920;
         }
     }
 }
