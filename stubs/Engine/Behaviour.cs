@@ -3,11 +3,5 @@ namespace UnityEngine
 {
     public class Behaviour : Component
     {
-        internal bool enabledSelf = true;
-
-        public bool enabled
-        {
-            get { return enabledSelf; }
-        }
     }
 }

@@ -195,7 +195,7 @@ namespace UnityEngine
                 mono.awoken = true;
                 Call(mono, "Awake");
             }
-            if (mono.enabledSelf && !mono.live && !mono.destroyed && mono.gameObject.activeInHierarchy)
+            if (!mono.live && !mono.destroyed && mono.gameObject.activeInHierarchy)
             {
                 Enable(mono);
             }
@@ -543,10 +543,6 @@ namespace UnityEngine
                     continue;
                 }
                 Component clone = (Component)Activator.CreateInstance(component.GetType(), true);
-                if (component is Behaviour)
-                {
-                    ((Behaviour)clone).enabledSelf = ((Behaviour)component).enabledSelf;
-                }
                 copy.Attach(clone);
                 map[component] = clone;
             }

@@ -15,7 +15,7 @@ namespace UnityEngine
         {
             get
             {
-                if (!playing || clip == null || !enabled || !gameObject.activeInHierarchy)
+                if (!playing || clip == null || !gameObject.activeInHierarchy)
                 {
                     return false;
                 }
