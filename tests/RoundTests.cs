@@ -152,6 +152,13 @@ public class RoundTests
         Transform effect = land.bodySliceEffectGroup.GetChild(0);
         Assert.True(effect.gameObject.activeSelf);
         Assert.True(Flat(effect.position - slice.position) < 0.01f);
+        Vector3 far = Data.GetRandomCommonLegalPosition_Closed(new Vector3(3000f, 5.4f, 3000f), 0f, 160f);
+        Assert.True(LegalSpots().Min(p => Flat(p - far)) < 0.01f);
+
+        Host.Run(8f);
+        Cut(victim.transform);
+        Host.Run(0.6f);
+        Assert.All(Active(land.bloodEffectGroup), e => Assert.Equal(1f, e.GetComponent<CanvasGroup>().alpha * e.GetChild(0).GetComponent<Image>().color.a));
         Assert.Empty(Host.Exceptions);
     }
 

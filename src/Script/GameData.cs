@@ -148,7 +148,8 @@ public class GameData : MonoSingleton<GameData>
         }
         else
         {
-            return GetRandomCommonLegalPosition();
+            Vector2 position = GetRandomCommonLegalPosition();
+            return new Vector3(position.x, 0, position.y);
         }
     }
 

@@ -180,7 +180,7 @@ public class LandEffect : MonoSingleton<LandEffect>
         {
             DOTween.Sequence().AppendInterval(existTime).OnComplete(() =>
             {
-                bloodImage.DOFade(0, fadeTime).OnComplete(() =>
+                bloodEffect.transform.GetComponent<CanvasGroup>().DOFade(0, fadeTime).OnComplete(() =>
                 {
                     GameData.Instance.bloodEffectPool.Add(bloodEffect);
                     bloodEffect.SetActive(false);
