@@ -23,7 +23,7 @@ public class RoleConfig : MonoBehaviour
 
     public static void func_Read_hx_English()
     {
-        TextAsset textAsset = Resources.Load("JsonConfig/LevelConfig_En") as TextAsset;
+        TextAsset textAsset = Resources.Load("JsonConfig/RoleConfig_En") as TextAsset;
         Load(textAsset.text);
     }
 
