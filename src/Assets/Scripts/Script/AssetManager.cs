@@ -20,12 +20,13 @@ public class AssetManager : MonoSingleton<AssetManager>
     #region AB包加载方式
     IEnumerator LoadAssetCor<T>(string bundleName, string assetName) where T : Object
     {
-        while (true)
+        while (!loadedBundleDic.ContainsKey(bundleName))
         {
             AssetBundleCreateRequest request = AssetBundle.LoadFromFileAsync(path + "/" + bundleName + ".ab");
             if (request.assetBundle != null)
             {
                 AssetBundle ab = request.assetBundle;
+                loadedBundleDic.Add(bundleName, ab);
             }
             yield return new WaitForSeconds(0.02f);
         }
