@@ -84,7 +84,7 @@ public class CallTests
         Assert.Contains("level fail 3", log.ToString());
         Assert.Contains("arpu reward video load requested", log.ToString());
         Assert.Contains("arpu full video load requested", log.ToString());
-        Assert.Equal(2, fails);
+        Assert.Equal(4, fails);
         Assert.Equal(0, rewards);
     }
 

@@ -92,6 +92,7 @@ public class NewSDKManager : MonoSingleton<NewSDKManager>
         {
             Debug.Log("==>arpu: 激励视频还未下载完毕");
             sdkRoot.LoadArpuRewardVideo();
+            loadFail();
         }
         else
         {
@@ -113,6 +114,7 @@ public class NewSDKManager : MonoSingleton<NewSDKManager>
         {
             Debug.Log("==>arpu: 全屏视频还未下载完毕");
             sdkRoot.LoadArpuFullVideo();
+            loadFail();
         }
         else
         {
