@@ -170,7 +170,6 @@ public class PlayerAni : MonoSingleton<PlayerAni>
 
     public void AddBody(Transform sliceOnTheLand)
     {
-        SetDaoModelBoneScale();
         if (isAni || bodyClipCount_Current >= bodyClipCount_Max)
         {
             return;
@@ -206,6 +205,7 @@ public class PlayerAni : MonoSingleton<PlayerAni>
         this.AddSliceEffect();
         this.HeadOnTheTop();
         bodyClipCount_Current++;
+        SetDaoModelBoneScale();
         playerName.transform.localPosition += new Vector3(0, 3, 0);
         MonoSingleton<GameData>.Instance.currentPlayerDic[playerID].length++;
         this.addCount++;
@@ -247,7 +247,6 @@ public class PlayerAni : MonoSingleton<PlayerAni>
             bottomModel.gameObject.SetActive(false);
             this.bodyRoot.localPosition = new Vector3(229, 34, 24);
         }
-        SetDaoModelBoneScale();
         if (isAni)
         {
             return;
@@ -277,6 +276,7 @@ public class PlayerAni : MonoSingleton<PlayerAni>
         activeBodyClipList.Remove(bodyClip.gameObject);
         bodyClip.transform.localPosition = Vector3.zero;
         bodyClipCount_Current--;
+        SetDaoModelBoneScale();
         playerName.transform.localPosition -= new Vector3(0, 3, 0);
         MonoSingleton<GameData>.Instance.currentPlayerDic[playerID].length--;
         if (this.transform.name == "PlayerRoot")
