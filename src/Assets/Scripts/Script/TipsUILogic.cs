@@ -9,6 +9,7 @@ public class TipsUILogic : MonoSingleton<TipsUILogic>
 {
 
     public TipsUIView view;
+    private Tween tipsTween;
 
     private void Awake()
     {
@@ -17,14 +18,15 @@ public class TipsUILogic : MonoSingleton<TipsUILogic>
     #region 文字提示弹窗
     public void ShowTipsOneShot(string text, float stayTime)
     {
+        tipsTween.Kill();
         view.TipsGroupRoot.gameObject.SetActive(true);
         view.TipsGroupRoot.transform.Find("Text").GetComponent<Text>().text = text;
         view.TipsGroupRoot.alpha = 0;
-        view.TipsGroupRoot.DOFade(1, 0.25f).OnComplete(() =>
+        tipsTween = view.TipsGroupRoot.DOFade(1, 0.25f).OnComplete(() =>
         {
-            DOTween.Sequence().AppendInterval(stayTime).OnComplete(() =>
+            tipsTween = DOTween.Sequence().AppendInterval(stayTime).OnComplete(() =>
             {
-                view.TipsGroupRoot.DOFade(0, 0.25f).OnComplete(() =>
+                tipsTween = view.TipsGroupRoot.DOFade(0, 0.25f).OnComplete(() =>
                 {
                     view.TipsGroupRoot.gameObject.SetActive(false);
                 });
