@@ -213,7 +213,7 @@ public class GameUILogic : MonoSingleton<GameUILogic>
         {
             cg.DOFade(1f, 1.25f).OnComplete(() =>
             {
-                cg.DOFade(0f, 0.35f);
+                killItemFade = cg.DOFade(0f, 0.35f);
                 foreach (KeyValuePair<string, List<KillInfoType>> kv in MonoSingleton<GameData>.Instance.playerKillTimesDic)
                 {
                     foreach (KillInfoType killInfoType in kv.Value)
