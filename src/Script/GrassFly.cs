@@ -18,10 +18,10 @@ public class GrassFly : MonoBehaviour
         {
             caofly.gameObject.SetActive(true);
             ani.SetTrigger("zhancao");
+            DOTween.Sequence().AppendInterval(1.5f).OnComplete(() =>
+            {
+                caofly.gameObject.SetActive(false);
+            });
         }
-        DOTween.Sequence().AppendInterval(1.5f).OnComplete(() =>
-        {
-            caofly.gameObject.SetActive(false);
-        });
     }
 }
