@@ -61,8 +61,8 @@ public class PlayerMove : MonoSingleton<PlayerMove>
         axeGroup = GameObject.Find("AxeGroup").transform;
         player.GetComponent<PlayerAni>().axeRotate = weapon.GetComponent<AxeRotate>();
 
-        DG.Tweening.Sequence hellIdeaSequence = DOTween.Sequence();
-        hellIdeaSequence.AppendInterval(0.1f).OnComplete(() =>
+        DG.Tweening.Sequence delaySequence = DOTween.Sequence();
+        delaySequence.AppendInterval(0.1f).OnComplete(() =>
         {
             if (transform.parent.name == "PlayerRoot")
             {
@@ -153,7 +153,7 @@ public class PlayerMove : MonoSingleton<PlayerMove>
                 {
                     isAxeFly = true;
 
-                    MonoSingleton<ControllerEvent>.Instance.fire_C = StartCoroutine(Fire_cor2_test(player));
+                    MonoSingleton<ControllerEvent>.Instance.fire_C = StartCoroutine(FireCor(player));
                 }
             }
         }
@@ -203,7 +203,7 @@ public class PlayerMove : MonoSingleton<PlayerMove>
     #endregion
 
     #region 斧头协程
-    public IEnumerator Fire_cor3_test(int num, Transform player)
+    public IEnumerator FireTimesCor(int num, Transform player)
     {
         ChangePlayerAni(角色动画.回旋镖攻击);
         Vector3 firePosition = this.firePosition.position;
@@ -250,7 +250,7 @@ public class PlayerMove : MonoSingleton<PlayerMove>
     //音效
     private AudioSource audioSource;
 
-    public IEnumerator Fire_cor2_test(Transform axeOwner)
+    public IEnumerator FireCor(Transform axeOwner)
     {
         GameObject axe = weapon.gameObject;
         axeRotate.axeOwner = axeOwner;

@@ -19,17 +19,17 @@ public class Tree : MonoBehaviour
         Vector3 targentPositionLegal = new Vector3(targentPosition.x, 3, targentPosition.z);
 
         //弧的最高点
-        float randomX = Random.Range(175f, 225f);
+        float randomHeight = Random.Range(175f, 225f);
 
         float x = (treeTop.transform.position.x + targentPositionLegal.x) * 0.5f;
-        float y = treeTop.transform.position.y + randomX;
+        float y = treeTop.transform.position.y + randomHeight;
         float z = (treeTop.transform.position.z + targentPositionLegal.z) * 0.5f;
         Vector3 vertexPosition = new Vector3(x, y, z);
 
         StartCoroutine(TreeTopFly(Random.Range(0.4f, 0.7f), treeTop.transform, treeTop.transform.position, vertexPosition, targentPositionLegal, () =>
         {
-            Sequence hellIdeaSequence = DOTween.Sequence();
-            hellIdeaSequence.AppendInterval(5f).OnComplete(() =>
+            Sequence delaySequence = DOTween.Sequence();
+            delaySequence.AppendInterval(5f).OnComplete(() =>
             {
                 treeTop.gameObject.SetActive(false);
             });

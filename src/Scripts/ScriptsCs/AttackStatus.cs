@@ -12,7 +12,7 @@ public class AttackStatus : StatusBase
     public override void Enter()
     {
         aiPlayerController.cFire = null;
-        aiPlayerController.cFire = aiPlayerController.StartCoroutine(aiPlayerController.aiPlayerMove.Fire_cor2_test(aiPlayerController.transform));    //Ai攻击
+        aiPlayerController.cFire = aiPlayerController.StartCoroutine(aiPlayerController.aiPlayerMove.FireCor(aiPlayerController.transform));    //Ai攻击
 
     }
 
