@@ -32,7 +32,7 @@ public class LandEffect : MonoSingleton<LandEffect>
         {
             bigBloodEffect = GameData.Instance.bigbloodEffectPool[0];
             GameData.Instance.bigbloodEffectPool.Remove(bigBloodEffect);
-            bigBloodEffect.transform.position = new Vector3(player.position.x, 0, player.position.z); ;
+            bigBloodEffect.transform.position = new Vector3(player.position.x, 0, player.position.z);
             bigBloodEffect.transform.GetComponent<CanvasGroup>().alpha = 1;
             bigBloodEffect.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
             bigBloodEffect.SetActive(true);
@@ -45,7 +45,7 @@ public class LandEffect : MonoSingleton<LandEffect>
             bigBloodEffect.transform.rotation = GamePrefab.Instance.bigBloodEffect.transform.rotation;
             bigBloodEffect.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
             bigBloodEffect.transform.GetComponent<CanvasGroup>().alpha = 1;
-            bigBloodEffect.transform.position = new Vector3(player.position.x, 0, player.position.z); ;
+            bigBloodEffect.transform.position = new Vector3(player.position.x, 0, player.position.z);
         }
         bigBloodEffect.transform.rotation = Quaternion.Euler(new Vector3(0, UIUtil.LookDirectionToRotation(weaponDirection).y, 0));
         string job;

@@ -61,7 +61,7 @@ public class PlayerMove : MonoSingleton<PlayerMove>
         axeGroup = GameObject.Find("AxeGroup").transform;
         player.GetComponent<PlayerAni>().axeRotate = weapon.GetComponent<AxeRotate>();
 
-        DG.Tweening.Sequence delaySequence = DOTween.Sequence();
+        Sequence delaySequence = DOTween.Sequence();
         delaySequence.AppendInterval(0.1f).OnComplete(() =>
         {
             if (transform.parent.name == "PlayerRoot")

@@ -40,7 +40,7 @@ public class Tree : MonoBehaviour
     {
         for (int i = 0; i < totalTime / 0.02f; i++)
         {
-            treeTop.transform.position = UIUtil.BezierCurve((float)i * 0.02f / totalTime, startPoint, vertPoint, endPoint);
+            treeTop.transform.position = UIUtil.BezierCurve(i * 0.02f / totalTime, startPoint, vertPoint, endPoint);
             treeTop.transform.Rotate(new Vector3(0, 17, 0));
             yield return new WaitForSeconds(0.02f);
         }

@@ -217,7 +217,6 @@ public class MenuUILogic : MonoSingleton<MenuUILogic>
         gameSceneOp = SceneManager.LoadSceneAsync(1, LoadSceneMode.Additive);
         gameSceneOp.allowSceneActivation = false;
         int i = 0;
-        float rate = 0.01f;
         while (view.loadProgressSlider.fillAmount < 1)
         {
             if (view.loadProgressSlider.fillAmount < gameSceneOp.progress + 0.1f)
@@ -319,7 +318,7 @@ public class MenuUILogic : MonoSingleton<MenuUILogic>
     public void SetLevelSliderGroup()
     {
         view.levelButtonImage.sprite = view.levelImageList[MonoSingleton<DataPass>.Instance.currentLevel];
-        float sliderProgress = (float)MonoSingleton<DataPass>.Instance.currentPoint / (float)MonoSingleton<DataPass>.Instance.levelUpPoint;
+        float sliderProgress = (float)MonoSingleton<DataPass>.Instance.currentPoint / MonoSingleton<DataPass>.Instance.levelUpPoint;
         view.levelSlider.fillAmount = sliderProgress;
     }
 

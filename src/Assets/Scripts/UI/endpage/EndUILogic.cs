@@ -18,7 +18,7 @@ public class EndUILogic : MonoSingleton<EndUILogic>
     public void Show(int rankNum, int killNum, int sliceNum, string killYouPlayerName, int type)//胜利详情页面打开进行的一系列UI调整
     {
 
-        base.StartCoroutine(singleButtonAni(3));
+        StartCoroutine(singleButtonAni(3));
         ShowRankImage(rankNum);
         ShowKillAndLenth(killNum, sliceNum);
         ShowAddItem_1(sliceNum);
@@ -75,7 +75,7 @@ public class EndUILogic : MonoSingleton<EndUILogic>
         Text moneyNumText_1 = view.addItem_1.Find("moneyNum").GetComponent<Text>();
         conditionText_1.text = "身高奖励";
         moneyBySlice = MonoSingleton<DataPass>.Instance.CaculateMoney(0, bodySliceNum);
-        moneyNumText_1.text = "+ " + (moneyBySlice).ToString();
+        moneyNumText_1.text = "+ " + moneyBySlice.ToString();
     }
 
     private void ShowAddItem_2(int killNum)
@@ -84,7 +84,7 @@ public class EndUILogic : MonoSingleton<EndUILogic>
         Text moneyNumText_2 = view.addItem_2.Find("moneyNum").GetComponent<Text>();
         conditionText_2.text = "击杀奖励";
         moneyByKill = MonoSingleton<DataPass>.Instance.CaculateMoney(1, killNum);
-        moneyNumText_2.text = "+ " + (moneyByKill).ToString();
+        moneyNumText_2.text = "+ " + moneyByKill.ToString();
     }
 
     private void ShowNumItem()//展示最终的单下跳动的数字
@@ -197,7 +197,7 @@ public class EndUILogic : MonoSingleton<EndUILogic>
         view.flyAni.SetTrigger("Fly");
 
         //2.5秒结束后，关闭
-        Sequence s = DOTween.Sequence().AppendInterval(2.5f).OnComplete(()=>{
+        DOTween.Sequence().AppendInterval(2.5f).OnComplete(()=>{
            view.flyAni.gameObject.SetActive(false);
         });
     }

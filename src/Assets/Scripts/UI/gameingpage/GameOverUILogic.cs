@@ -77,13 +77,13 @@ public class GameOverUILogic : MonoSingleton<GameOverUILogic>
         view.titleImage.sprite = view.gameOverTypeImageList[type];
         view.icon_pointPage.sprite = view.levelIconList[MonoSingleton<DataPass>.Instance.currentLevel];
         view.currentLevelTextImage.sprite = view.currentLevelImageList[MonoSingleton<DataPass>.Instance.currentLevel];
-        view.slider.fillAmount = (float)MonoSingleton<DataPass>.Instance.currentPoint / (float)MonoSingleton<DataPass>.Instance.levelUpPoint;
+        view.slider.fillAmount = (float)MonoSingleton<DataPass>.Instance.currentPoint / MonoSingleton<DataPass>.Instance.levelUpPoint;
         view.titleImage.transform.localPosition = new Vector3(0, 800, 0);
         view.titleImage.transform.DOLocalMoveY(466, 2).SetEase(Ease.OutElastic);
         yield return new WaitForSeconds(1.75f);
 
         int finalCurrentPoint = MonoSingleton<DataPass>.Instance.currentPoint + MonoSingleton<DataPass>.Instance.CaculatePoint(rankNum);
-        float finalPercent = (float)(finalCurrentPoint) / (float)(MonoSingleton<DataPass>.Instance.levelUpPoint);
+        float finalPercent = (float)finalCurrentPoint / MonoSingleton<DataPass>.Instance.levelUpPoint;
         if (finalCurrentPoint >= MonoSingleton<DataPass>.Instance.levelUpPoint)//如果升级了
         {
             MonoSingleton<DataPass>.Instance.currentLevel++;
