@@ -42,7 +42,7 @@ public class PlayerMove : MonoSingleton<PlayerMove>
         weaponCurrentCount = 1;
         CreatWeapon();
         player = transform.parent;
-        moveSpeed = 65f;
+        moveSpeed = MonoSingleton<GameData>.Instance.playerMoveSpeed;
         audioSource = player.GetComponent<AudioSource>();
         playerTrigger = player.GetComponent<PlayerTrigger>();
         addWeaponCount_C = StartCoroutine(AddWeaponCount(MonoSingleton<GameData>.Instance.reFillWeaponTime));

@@ -105,7 +105,7 @@ public class AiPlayerController : MonoBehaviour
                 if (aiTarget != null)
                 {
                     int ranNumber = Random.Range(1, 3);
-                    if (aiTarget.tag == "food" && playerAni.bodyClipCount_Current < 10)    //如果扫描到食物，且身体长度小于10米，则吃
+                    if (aiTarget.tag == "food" && playerAni.bodyClipCount_Current < playerAni.bodyClipCount_Max)    //如果扫描到食物，且身体长度小于10米，则吃
                     {
                         if (Vector3.Distance(aiTarget.transform.position, transform.position) <= maxRadius * 0.5f)
                         {
