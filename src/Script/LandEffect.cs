@@ -214,7 +214,7 @@ public class LandEffect : MonoSingleton<LandEffect>
     /// <summary>
     /// 开始尺子显示尺寸特效
     /// </summary>
-    public void StarChiziAni(Vector3 position, int num, float time)
+    public void StartChiziAni(Vector3 position, int num, float time)
     {
         if (chizi_C != null) StopCoroutine(chizi_C);
         chizi_C = StartCoroutine(ChiziAni(position, num, time));

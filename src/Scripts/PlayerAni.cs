@@ -11,9 +11,9 @@ public class PlayerAni : MonoSingleton<PlayerAni>
 
     public List<Sprite> hitEffectSpriteList;
 
-    private Coroutine hitEffectEffect_C;
+    private Coroutine hitEffect_C;
 
-    private bool isHitEffectEffect_redCircleOn = false;
+    private bool isRedCircleEffectOn = false;
 
     private Coroutine addEffect_C;
 
@@ -124,11 +124,11 @@ public class PlayerAni : MonoSingleton<PlayerAni>
 
     private void PlayHitEffect()
     {
-        if (hitEffectEffect_C != null)
+        if (hitEffect_C != null)
         {
-            StopCoroutine(hitEffectEffect_C);
+            StopCoroutine(hitEffect_C);
         }
-        hitEffectEffect_C = StartCoroutine(HitEffect());
+        hitEffect_C = StartCoroutine(HitEffect());
     }
 
     private IEnumerator HitEffect()
@@ -403,7 +403,7 @@ public class PlayerAni : MonoSingleton<PlayerAni>
     /// </summary>
     public void PlayRedCircleEffect(float time)
     {
-        if (!this.isHitEffectEffect_redCircleOn)
+        if (!this.isRedCircleEffectOn)
         {
             this.StartCoroutine(BeHittedAni_RedCircle(time));
         }
@@ -414,14 +414,14 @@ public class PlayerAni : MonoSingleton<PlayerAni>
     /// </summary>
     private IEnumerator BeHittedAni_RedCircle(float time)
     {
-        this.isHitEffectEffect_redCircleOn = true;
+        this.isRedCircleEffectOn = true;
         Image visionImage = this.hittedEffect.GetComponent<Image>();
         visionImage.color = new Color(1f, 1f, 1f, 1f);
         visionImage.transform.localScale = Vector3.zero;
         this.hittedEffect.GetComponent<Image>().DOFade(0f, time);
         this.hittedEffect.DOScale(1f, time);
         yield return new WaitForSeconds(time * 1.1f);
-        this.isHitEffectEffect_redCircleOn = false;
+        this.isRedCircleEffectOn = false;
     }
 
     public void PlayerDead(PlayerMove playerMove, Transform weapon)

@@ -94,7 +94,7 @@ public class PlayerTrigger : MonoSingleton<PlayerTrigger>
             if (gameObject.name == "PlayerRoot")
             {
                 MonoSingleton<SoundManager>.Instance.PlayEatSlice();
-                MonoSingleton<LandEffect>.Instance.StarChiziAni(slice.transform.position, playerAni.bodyClipCount_Current, 0.5f);
+                MonoSingleton<LandEffect>.Instance.StartChiziAni(slice.transform.position, playerAni.bodyClipCount_Current, 0.5f);
             }
         }
     }

@@ -64,7 +64,7 @@ public class MenuUILogic : MonoSingleton<MenuUILogic>
         playButtonAni_C = StartCoroutine(PlayButtonAni(0.75f, 0.95f));
         if (videoTextAni_C != null)
             StopCoroutine(videoTextAni_C);
-        videoTextAni_C = StartCoroutine(PlayerViderTextAni(1f));
+        videoTextAni_C = StartCoroutine(PlayVideoTextAni(1f));
         PlayLevelSaoGuang();
         PlayMoneySaoGuang();
         PlayMoneyTweenkle();
@@ -89,7 +89,7 @@ public class MenuUILogic : MonoSingleton<MenuUILogic>
         }
     }
 
-    IEnumerator PlayerViderTextAni(float time)
+    IEnumerator PlayVideoTextAni(float time)
     {
         while (true)
         {
